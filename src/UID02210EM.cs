@@ -544,6 +544,8 @@ namespace Ixlelin.UserPanel
 
 			objZNCFGTBMEntity.LOGON_ID = _Entity.LOGON_ID;
 			objZNCFGTBMEntity.VART_CODE = _Entity.VART_CODE;
+			objZNCFGTBMEntity.VART_NAME01 = _Entity.VART_NAME01;
+			objZNCFGTBMEntity.VART_TP_CODE = _Entity.VART_TP_CODE;
 			objZNCFGTBMEntity.VART_VALUE = _Entity.VART_VALUE;
 			objZNCFGTBMEntity.ACTIVE_BIT = _Entity.ACTIVE_BIT;
 			

@@ -153,15 +153,14 @@ namespace Ixlelin.Framework.UI
 			objTextWriter.Write("</td></tr>");
 		}
 
-		/// <summary>A select of the options; read-only: only the chosen one.</summary>
+		/// <summary>A select of the options; read-only: only the chosen one can be chosen.</summary>
 		private void Select(HtmlTextWriter objTextWriter, WebOption objOption, bool bReadOnly)
 		{
 			objTextWriter.Write("<select id=\"" + Html(objOption.Name) + "\" name=\"" + Html(objOption.Name) + "\">");
 			foreach (KeyValuePair<string, string> objItem in objOption.Option)
 			{
 				bool bSelected = objItem.Key == objOption.Text;
-				if (bReadOnly && !bSelected) continue;
-				objTextWriter.Write("<option value=\"" + Html(objItem.Key) + "\"" + (bSelected ? " selected" : "") + ">" + Html(objItem.Value) + "</option>");
+				objTextWriter.Write("<option value=\"" + Html(objItem.Key) + "\"" + (bSelected ? " selected" : (bReadOnly ? " disabled" : "")) + ">" + Html(objItem.Value) + "</option>");
 			}
 			objTextWriter.Write("</select>");
 		}
