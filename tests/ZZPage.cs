@@ -32,7 +32,9 @@ namespace Ixlelin.UserPanel.Tests
 		public string Open(string cValues) { return Html = ZZHost.Request(cValues); }
 
 		/// <summary>Posts an event of ADMIN's page with the current record's key.</summary>
-		public string Event(string cEvent, string cCode, string cValues = "") { return Open(ADMIN + "ZZEventArgs=" + cEvent + "&ZZEventStatus=VIEW&Txt_ZNCFGTBM_LOGON_ID=ADMIN&Txt_ZNCFGTBM_VART_CODE=" + cCode + "&" + cValues); }
+		public string Event(string cEvent, string cCode, string cValues = "", string cStatus = "VIEW")
+		{
+			return Open(ADMIN + "ZZEventArgs=" + cEvent + "&ZZEventStatus=" + cStatus + "&Txt_ZNCFGTBM_LOGON_ID=ADMIN&Txt_ZNCFGTBM_VART_CODE=" + cCode + "&" + cValues); }
 
 		/// <summary>Saves a new variable through the page, as ADMIN unless cUser is GUEST.</summary>
 		public string Add(string cLOGON_ID, string cCode, string cName, string cType, string cValue, string cUser = ADMIN)
