@@ -83,8 +83,8 @@ namespace Ixlelin.Framework.UI
 
 		public void Render(HtmlTextWriter objTextWriter)
 		{
-			objTextWriter.Write("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + Html(_UID_CODE) + "</title><script>" + SCRIPT + "</script></head>");
-			objTextWriter.Write("<body><form method=\"post\" action=\"\">");
+			objTextWriter.Write("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + Html(_UID_CODE) + "</title><style>.ZZPointer{background:#ffd}</style><script>" + SCRIPT + "</script></head>");
+			objTextWriter.Write("<body><form method=\"post\" action=\"?\">");
 			foreach (string cName in new string[] { "ZZEventArgs", "ZZEventStatus", "ZZEventStage", "ZZEventOpts" }) Hidden(objTextWriter, cName, "");
 			Hidden(objTextWriter, "IsPostBack", "1");
 			foreach (KeyValuePair<string, string> objValue in _WindowsStatus)
@@ -131,7 +131,9 @@ namespace Ixlelin.Framework.UI
 			string cMode = Mode(objComponent);
 			if (cMode == "HIDDEN")
 			{
+				objTextWriter.Write("<tr hidden><td>");
 				Hidden(objTextWriter, objComponent.Name, objComponent.Text);
+				objTextWriter.Write("</td></tr>");
 				return;
 			}
 			objTextWriter.Write("<tr><td><label for=\"" + Html(objComponent.Name) + "\">" + Html(objComponent.Caption) + (objComponent.Compulsory ? " *" : "") + "</label></td><td>");
