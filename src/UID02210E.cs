@@ -81,7 +81,7 @@ namespace Ixlelin.UserPanel
                         _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "VART_CODE";
 
                         _UID02210EV.ZZPanels["UID02210E", "lookup"] = _UID02210EV.ZZLookup;
-                        _UID02210EV.ZZPanels["UID02210E", "column"] = _UID02210EV.ZZLookup;
+                        _UID02210EV.ZZPanels["UID02210E", "column"] = "VART_CODE";
                     }
 					break;
 

@@ -637,6 +637,8 @@ namespace Ixlelin.UserPanel
 
 					objZNCFGTBMEntity.LOGON_ID = _Entity.LOGON_ID;
 					objZNCFGTBMEntity.VART_CODE = _Entity.VART_CODE;
+					objZNCFGTBMEntity.VART_NAME01 = _Entity.VART_NAME01;
+					objZNCFGTBMEntity.VART_TP_CODE = _Entity.VART_TP_CODE;
 					objZNCFGTBMEntity.VART_VALUE = _Entity.VART_VALUE;
 					objZNCFGTBMEntity.ACTIVE_BIT = _Entity.ACTIVE_BIT;
 
@@ -712,6 +714,9 @@ namespace Ixlelin.UserPanel
 			{
 				if (objEntity.Verified == true)
 				{
+					XSetting cSetting = XSetting.getInstance(_Entity.DbName);
+					cSetting.Clear();
+
 					Trans.DeleteEntity(objEntity);
 				}
 				else

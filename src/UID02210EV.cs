@@ -251,7 +251,7 @@ namespace Ixlelin.UserPanel
       // With the any-column option present, the field choice itself is hidden and searches span
       // all columns.
       _WebOption.STATUS_CODE = "HIDDEN";
-      _WebOption.VIEW_STAGEU_CODE = "HIDDEN";
+      _WebOption.VIEW_STATUS_CODE = "HIDDEN";
     }
 
 

@@ -210,11 +210,9 @@ namespace Ixlelin.Framework.UI
 	public class WebOption : AComponent
 	{
 		private string _VIEW_STATUS_CODE = "";
-		private string _VIEW_STAGEU_CODE = "";
 		private List<KeyValuePair<string, string>> _Option = new List<KeyValuePair<string, string>>();
 
 		public string VIEW_STATUS_CODE { get { return _VIEW_STATUS_CODE; } set { _VIEW_STATUS_CODE = value; } }
-		public string VIEW_STAGEU_CODE { get { return _VIEW_STAGEU_CODE; } set { _VIEW_STAGEU_CODE = value; } }
 		public List<KeyValuePair<string, string>> Option { get { return _Option; } set { _Option = value; } }
 
 		public void Add(string cValue, string cCaption) { _Option.Add(new KeyValuePair<string, string>(cValue, cCaption)); }

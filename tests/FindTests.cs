@@ -72,6 +72,11 @@ namespace Ixlelin.UserPanel.Tests
 			Assert.Equal(1, o.Count(">Pick</button>"));
 			Assert.Equal("B", o.Code);
 
+			o.Event("RETRIEVE,LOOKUP", "", "Txt_Quick_Field=&Txt_Quick_Lookup=C");
+			Assert.Equal("C", o.Code);
+			o.Event("RETRIEVE,ACTIVETAB", "C", "Pnl.UID02210E.lookup=C&Pnl.UID02210E.column=" + o.Value("Pnl.UID02210E.column"));
+			Assert.Equal(1, o.Count(">Pick</button>"));
+
 			o.Add("", "ZZLOOKUP_ANY_COLUMN", "Any column lookup", "L", "NO");
 			Assert.Equal("", o.Errors);
 			o.Open(ZZPage.ADMIN);

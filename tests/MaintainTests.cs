@@ -78,11 +78,11 @@ namespace Ixlelin.UserPanel.Tests
 			o.Open(ZZPage.ADMIN + cUpdate + ZZPage.Fields("ADMIN", "PAGE_SIZE", "Page size", "N", "x"));
 			Assert.Equal("VART_TP_CODE INVALID Numeric", o.Errors);
 			Assert.Equal("UPDATE", o.Value("ZZVIEW_STATUS_CODE"));
-			o.Open(ZZPage.ADMIN + cUpdate + ZZPage.Fields("ADMIN", "PAGE_SIZE", "Page size", "N", "30").Replace("&Txt_ZNCFGTBM_ACTIVE_BIT=True", ""));
+			o.Open(ZZPage.ADMIN + cUpdate + ZZPage.Fields("ADMIN", "PAGE_SIZE", "Rows a page", "N", "30").Replace("&Txt_ZNCFGTBM_ACTIVE_BIT=True", ""));
 			Assert.Equal("", o.Errors);
 			Assert.Equal("VIEW", o.Value("ZZVIEW_STATUS_CODE"));
 			VContexts r = o.Rows("SELECT * FROM ZNCFGTBM")[0];
-			Assert.Equal("30|0|ADMIN|Page size|N", string.Join("|", r["VART_VALUE"], r["ACTIVE_BIT"], r["ZCHG_USER"], r["VART_NAME01"], r["VART_TP_CODE"]));
+			Assert.Equal("30|0|ADMIN|Rows a page|N", string.Join("|", r["VART_VALUE"], r["ACTIVE_BIT"], r["ZCHG_USER"], r["VART_NAME01"], r["VART_TP_CODE"]));
 			Assert.NotEqual("", r["ZCHG_DATE"]);
 			Assert.Contains("id=\"Txt_ZNCFGTBM_UZCHG_USER\">ADMIN</td>", o.Html);
 
