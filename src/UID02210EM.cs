@@ -190,10 +190,8 @@ namespace Ixlelin.UserPanel
 
 			Wxf objWxf = new Wxf();
 			objWxf.XDeclareStart();
-			AttributeMapping objAttributeMapping;
-			foreach (AttributeMapping oAttributeMapping in objZZQLite.AttributeMappings)
+			foreach (AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings)
 			{
-				objAttributeMapping = (AttributeMapping)oAttributeMapping;
 				objWxf.XDeclare(objAttributeMapping);
 			}
 			objWxf.XDeclareFinal();
@@ -208,9 +206,8 @@ namespace Ixlelin.UserPanel
 				objWxf.AddNew();
 
 				int i = 0;
-				foreach (AttributeMapping oAttributeMapping in objZZQLite.AttributeMappings)
+				foreach (AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings)
 				{
-					objAttributeMapping = (AttributeMapping)oAttributeMapping;
 					object TableValue = oQueryRows[i];
 					objWxf[objAttributeMapping.Name] = TableValue;
 
