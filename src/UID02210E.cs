@@ -18,7 +18,7 @@ namespace Ixlelin.UserPanel
 		private const string ZFILE_NAME = "UID02210EC";
         private const string IXLELIN_EDITION = "MIN";
 
-        private Ixlelin.Framework.Business.XEventArgs _XEventArgs = new XEventArgs();
+        private XEventArgs _XEventArgs = new XEventArgs();
         private UID02210EM _UID02210EM = new UID02210EM();
         private WebLookup objWebLookup = new WebLookup();
         private WebOption objWebOption = new WebOption();
@@ -89,14 +89,14 @@ namespace Ixlelin.UserPanel
                     // PICKUP options arrive as Base64-encoded "NAME=value" pairs joined by '|',
                     // the same shape PK_DATA produces, so a picked row's key can be read back by
                     // name.
-                    Spliter q = new Spliter(_UID02210EV.ZZEventOpts);
-                    q.Separator = '|';
-                    q.Separatorb = '=';
-                    q.DecodeBase64 = true;
-                    q.Split();
+                    Spliter objSpliter = new Spliter(_UID02210EV.ZZEventOpts);
+                    objSpliter.Separator = '|';
+                    objSpliter.Separatorb = '=';
+                    objSpliter.DecodeBase64 = true;
+                    objSpliter.Split();
 
-                    entity.LOGON_ID = q["LOGON_ID"];
-                    entity.VART_CODE = q["VART_CODE"];
+                    entity.LOGON_ID = objSpliter["LOGON_ID"];
+                    entity.VART_CODE = objSpliter["VART_CODE"];
 					break;
 
 				case "ACTIVETAB" :
@@ -120,9 +120,9 @@ namespace Ixlelin.UserPanel
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 "  );
 			UID02210EE loResult   = _UID02210EM.Retrieves(_XEventArgs, entity);
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + loResult.DATA_STATUS_CODE );
-            foreach (LogisticException LogisticExceptionEntity in loResult.Exceptions)
+            foreach (LogisticException objException in loResult.Exceptions)
             {
-                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + LogisticExceptionEntity.Name + " - " + LogisticExceptionEntity.Logistic + " - " + LogisticExceptionEntity.Refx );
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + objException.Name + " - " + objException.Logistic + " - " + objException.Refx );
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + loResult.Exceptions.Count );
             ZZTrace.Debug(ZFILE_NAME, loResult.LOGON_ID );
@@ -183,9 +183,9 @@ namespace Ixlelin.UserPanel
 		{
             UID02210EE loResult = _UID02210EM.Update(_UID02210EV.Entity);
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + loResult.DATA_STATUS_CODE );
-            foreach (LogisticException LogisticExceptionEntity in loResult.Exceptions)
+            foreach (LogisticException objException in loResult.Exceptions)
             {
-                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + LogisticExceptionEntity.Name + " - " + LogisticExceptionEntity.Logistic + " - " + LogisticExceptionEntity.Refx );
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + objException.Name + " - " + objException.Logistic + " - " + objException.Refx );
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + loResult.Exceptions.Count );
             if (loResult.Exceptions.Count == 0)
@@ -205,9 +205,9 @@ namespace Ixlelin.UserPanel
 		{
             UID02210EE loResult = _UID02210EM.AddNew(_UID02210EV.Entity);
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + loResult.DATA_STATUS_CODE );
-            foreach (LogisticException LogisticExceptionEntity in loResult.Exceptions)
+            foreach (LogisticException objException in loResult.Exceptions)
             {
-                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + LogisticExceptionEntity.Name + " - " + LogisticExceptionEntity.Logistic + " - " + LogisticExceptionEntity.Refx );
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + objException.Name + " - " + objException.Logistic + " - " + objException.Refx );
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + loResult.Exceptions.Count );
             if (loResult.Exceptions.Count == 0)
@@ -329,7 +329,6 @@ namespace Ixlelin.UserPanel
         {
             _UID02210EV.OnInit(objHttpContext);
 
-            this.DbName = _UID02210EV.DbName;
             this.DbName = _UID02210EV.DbName;
             this.ZZEventArgs = _UID02210EV.ZZEventArgs;
             this.ZZVIEW_STATUS_CODE = _UID02210EV.ZZVIEW_STATUS_CODE;
