@@ -527,9 +527,9 @@ namespace Ixlelin.UserPanel
     objZNCFGTBM_XUID_CODE.NEW_LINE = true;
     objZNCFGTBM_XUID_CODE.Name = "Txt_ZNCFGTBM_XUID_CODE";
     objZNCFGTBM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-    objZNCFGTBM_XUID_CODE.Text = "UID02210E";
+    objZNCFGTBM_XUID_CODE.Text = UID_CODE;
     oXForm.AuthObject(objZNCFGTBM_XUID_CODE);
-    _Captions.Caption(UID_CODE, "lbl_XUID_CODE"); ;
+    _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
     
     // Dependencies are added after all controls, custom ones included, so they can refer to any of
     // them.
@@ -661,7 +661,7 @@ namespace Ixlelin.UserPanel
     // Window settings are passed just before Render, since earlier steps may still change the
     // status data and exceptions.
     oWindow.WindowsStatus = _STATUS_DATA;
-    oWindow.UID_CODE = "UID02210E";
+    oWindow.UID_CODE = UID_CODE;
     oWindow.Template = "";
     oWindow.Trans = this.Trans;
     oWindow.Exceptions = this.Exceptions;
